@@ -1,0 +1,31 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BigMessage : MonoBehaviour
+{
+	[SerializeField] private Text text;
+
+	public static BigMessage instance = null;
+
+	private void Awake()
+	{
+		instance = this;
+	}
+
+	/// <summary>
+	/// Each call starts its own 3-second timer, so an earlier call can hide a later message early.
+	/// </summary>
+	public void Display(string str)
+	{
+		text.text = str;
+		text.gameObject.SetActive(true);
+		StartCoroutine(DisplayCoroutine());
+	}
+
+	private IEnumerator DisplayCoroutine()
+	{
+		yield return new WaitForSeconds(3);
+		text.gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,289 @@
+using UnityEngine;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+
+[System.Serializable]
+class SaveData
+{
+	public int bestScore;
+	public int credits;
+	public int numGamesWithoutAds;
+	public bool tutorialPlayed;
+	public int numGames;
+	public string currentProjectile = "simpleball";
+}
+
+public static class SaveHelper
+{
+	public delegate void SaveAction();
+	public static event SaveAction OnCreditChange;
+	public static event SaveAction OnBestScoreChange;
+
+	private const string SAVE_PREFIX = "sb_sv_";
+
+	// static so we can access them from "static" functions
+	private static SaveData data = new SaveData();
+	private static bool isLoading = false;
+	private static bool isTest = false;
+
+	private sealed class SaveDataBinder : SerializationBinder
+	{
+		public override System.Type BindToType(string assemblyName, string typeName)
+		{
+			if (typeName == typeof(SaveData).FullName)
+			{
+				return typeof(SaveData);
+			}
+
+			throw new SerializationException("Unexpected type in save file: " + typeName);
+		}
+	}
+
+	public static string SaveFile()
+	{
+		if (isTest)
+		{
+			return Application.persistentDataPath + "/" + SAVE_PREFIX + "_TEST_save.dat";
+		}
+		return Application.persistentDataPath + "/" + SAVE_PREFIX + "_save.dat";
+	}
+
+	public static void SaveBestScore(int bestScore)
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		if (data.bestScore < bestScore)
+		{
+			data.bestScore = bestScore;
+			SaveData();
+
+            if (OnBestScoreChange != null)
+            {
+                OnBestScoreChange();
+            }
+        }
+	}
+
+	public static int BestScore()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		return data.bestScore;
+	}
+
+	public static void AddCredits(int num)
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		data.credits += num;
+
+		if (data.credits > 100000)
+		{
+			data.credits = 100000;
+		}
+
+        if (OnCreditChange != null)
+        {
+            OnCreditChange();
+        }
+
+        if (data.credits >= 1000)
+        {
+            AchievementsHelper.Unlock1000Credits();
+        }
+
+        SaveData();
+	}
+
+	public static void SubstractCredits(int num)
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		data.credits -= num;
+
+		if (data.credits < 0)
+		{
+			data.credits = 0;
+		}
+
+        if (OnCreditChange != null)
+        {
+            OnCreditChange();
+        }
+
+        SaveData();
+	}
+
+	public static int Credits()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		return data.credits;
+	}
+
+	public static void SaveCurrentProjectile(string projectileId)
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		if (SaveProductHelper.IsUnlock(projectileId))
+		{
+			data.currentProjectile = projectileId;
+			SaveData();
+		}
+	}
+
+	public static string CurrentProjectile()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		// If the data was wrongly modified
+		if (!SaveProductHelper.IsUnlock(data.currentProjectile))
+		{
+			return "simpleball";
+		}
+		
+		return data.currentProjectile;
+	}
+
+	public static void AddGameWithoutAd()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		data.numGamesWithoutAds++;
+		SaveData();
+	}
+
+	public static void ReinitGamesWithoutAd()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		data.numGamesWithoutAds = 0;
+		SaveData();
+	}
+
+	public static int GamesWhithoutAd()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		return data.numGamesWithoutAds;
+	}
+
+	public static void SaveTutorialPlayed()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		data.tutorialPlayed = true;
+		SaveData();
+	}
+
+	public static bool TutorialPlayed()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		return data.tutorialPlayed;
+	}
+
+	public static void AddGame()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		data.numGames++;
+
+		if (data.numGames > 500000)
+		{
+			data.numGames = 500000;
+		}
+
+		SaveData();
+	}
+
+	public static int NumGames()
+	{
+		if (!isLoading)
+		{
+			LoadData();
+		}
+
+		return data.numGames;
+	}
+
+	public static void Flush()
+	{
+		data = new SaveData();
+		isLoading = false;
+	}
+
+	public static void StartTest()
+	{
+		isTest = true;
+		Flush();
+	}
+
+	public static void EndTest()
+	{
+		File.Delete(SaveFile());
+		isTest = false;
+	}
+
+	private static void SaveData()
+	{
+		BinaryFormatter bf = new BinaryFormatter();
+		FileStream file = File.Create(SaveFile());
+		bf.Serialize(file, data);
+		file.Close();
+	}
+
+	private static void LoadData()
+	{
+		if (File.Exists(SaveFile()))
+		{
+			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveDataBinder();
+			FileStream file = File.Open(SaveFile(), FileMode.Open);
+			data = (SaveData) bf.Deserialize(file);
+			file.Close();
+		}
+
+		isLoading = true;
+	}
+}
