@@ -64,7 +64,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 	{
 		if (IsInitialized())
 		{
-			Product product = m_StoreController.products.WithID(productId);
+			UnityEngine.Purchasing.Product product = m_StoreController.products.WithID(productId);
 
 			if (product != null && product.availableToPurchase)
 			{
@@ -127,7 +127,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 		return PurchaseProcessingResult.Complete;
 	}
 	
-	public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
+	public void OnPurchaseFailed(UnityEngine.Purchasing.Product i, PurchaseFailureReason p)
 	{
 		Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", i.definition.storeSpecificId, p));
 	}
