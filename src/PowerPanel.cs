@@ -47,6 +47,7 @@ public class PowerPanel : MonoBehaviour
 			SavePowersHelper.UpgradePower(power.PowerId);
 			SaveHelper.SubstractCredits(upgradeCost);
 			UpgradeAnimation();
+			UpdatePower();
 		}
 		else {
 			SoundManager.instance.PlaySingle(cantBuySound, 1);

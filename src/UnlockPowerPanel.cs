@@ -33,7 +33,7 @@ public class UnlockPowerPanel : MonoBehaviour
         popupIcon.sprite = icon;
         popup.SetActive(true);
         SoundManager.instance.PlaySingle(popupSound);
-
+        StartCoroutine(DeactivatePopupCoroutine());
     }
 
     private IEnumerator DeactivatePopupCoroutine()

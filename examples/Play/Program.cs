@@ -142,7 +142,7 @@ namespace Play
                         lines.Add(path + " material " + renderer.sharedMaterial.name + ": " + string.Join(", ", renderer.sharedMaterial.floats.Select(f => Shader.PropertyName(f.Key) + "=" + f.Value.ToString("F3"))));
                 }
             }
-            lines.Add("time scale " + Time.timeScale + ", game time " + Time.time.ToString("F1") + " s");
+            lines.Add("time scale " + Time.timeScale + ", game time " + Time.time.ToString("F1") + " s, camera at " + Camera.main.transform.position);
             return lines;
         }
     }
