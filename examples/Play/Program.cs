@@ -104,6 +104,7 @@ namespace Play
             var lines = new List<string>();
             var counts = new Dictionary<string, int>();
             var labels = new Dictionary<GameObject, string>();
+            var sprites = new List<Tuple<string, Vector3>>();
             List<GameObject> active = EngineHost.SceneObjects().Where(o => o.activeInHierarchy).ToList();
             foreach (GameObject g in active)
             {
@@ -128,6 +129,9 @@ namespace Play
                         lines.Add("block " + block.BlockType + " at " + g.transform.position + (block.SpriteRenderer.isVisible ? "" : " (off screen)")
                             + (power != null ? " power " + (effect != null ? effect.PowerId : "none") : ""));
                     }
+                    SpriteRenderer sprite = comp as SpriteRenderer;
+                    if (sprite != null && sprite.enabled && sprite.sprite != null && g.GetComponentInParent<Block>() == null)
+                        sprites.Add(Tuple.Create(g.name + ": [" + sprite.sprite.name + "]", g.transform.position));
                     Animator animator = comp as Animator;
                     if (animator != null && animator.parameters.Count > 0)
                         lines.Add(path + " animator: " + string.Join(", ", animator.parameters.Select(p => p.Key + "=" + p.Value)));
@@ -142,6 +146,8 @@ namespace Play
                         lines.Add(path + " material " + renderer.sharedMaterial.name + ": " + string.Join(", ", renderer.sharedMaterial.floats.Select(f => Shader.PropertyName(f.Key) + "=" + f.Value.ToString("F3"))));
                 }
             }
+            foreach (var group in sprites.GroupBy(p => p.Item1))
+                lines.Add(group.Key + (group.Count() == 1 ? " at " + group.First().Item2 : " x" + group.Count()));
             lines.Add("time scale " + Time.timeScale + ", game time " + Time.time.ToString("F1") + " s, camera at " + Camera.main.transform.position);
             return lines;
         }
