@@ -45,11 +45,14 @@ namespace Game.Tests
 
         protected static void Load()
         {
+            EngineHost.Clear();
             Scenes.Load("Game");
             EngineHost.Frame();
         }
 
         protected static void Run(string command) { Program.Run(command); }
+
+        protected static void Wait(float seconds) { Program.Wait(seconds); }
 
         protected static GameObject Obj(string name) { return Program.Find(name); }
 
