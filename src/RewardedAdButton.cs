@@ -44,7 +44,7 @@ public class RewardedAdButton : MonoBehaviour
         } else if (result == ShowResult.Failed) {
             Debug.LogError ("Video failed to show");
             // A failed ad pays no reward and reloads the "Game" scene.
-            SceneLoaderHelper.Load(this, "Game");
+            SceneLoaderHelper.Load(GameController.instance, "Game");
         }
     }
 }
