@@ -65,6 +65,22 @@ namespace Game.Tests
             Run("click GameController StartGame");
         }
 
+        protected static Block Spawned(BlockType type, float x = 0)
+        {
+            GameObject go = GameController.instance.BlocksPoolers[type].PooledObject();
+            go.transform.position = new Vector3(x, 0, 0);
+            go.SetActive(true);
+            return go.GetComponent<Block>();
+        }
+
+        /// <summary>What a ball hitting a block does (Projectile.OnCollisionEnter2D).</summary>
+        protected static void Hit(Block block)
+        {
+            block.ProjectileCollision(ProjectilesPooler.instance.Projectile().GetComponent<Projectile>());
+        }
+
+        protected static void Hit(BlockType type) { Hit(Spawned(type)); }
+
         /// <summary>Taps above the lowest visible block and lets the ball fall.</summary>
         protected static void ShootLowest()
         {

@@ -7,18 +7,6 @@ namespace Game.Tests
 {
     public class MenuTests : GameTest
     {
-        static Block Spawned(BlockType type)
-        {
-            GameObject go = GameController.instance.BlocksPoolers[type].PooledObject();
-            go.SetActive(true);
-            return go.GetComponent<Block>();
-        }
-
-        static void Hit(Block block)
-        {
-            block.ProjectileCollision(ProjectilesPooler.instance.Projectile().GetComponent<Projectile>());
-        }
-
         static string Step()
         {
             return Obj("Tutorial").transform.Find("TutorialText").GetComponent<Text>().text;

@@ -13,19 +13,6 @@ namespace Game.Tests
             for (int i = 0; i < level; i++) SavePowersHelper.UpgradePower(power);
         }
 
-        static Block Spawned(BlockType type, float x)
-        {
-            GameObject go = GameController.instance.BlocksPoolers[type].PooledObject();
-            go.transform.position = new Vector3(x, 0, 0);
-            go.SetActive(true);
-            return go.GetComponent<Block>();
-        }
-
-        static void Hit(Block block)
-        {
-            block.ProjectileCollision(ProjectilesPooler.instance.Projectile().GetComponent<Projectile>());
-        }
-
         /// <summary>Special blocks come until one carries the power, which is then hit.</summary>
         static void HitSpecialBlockWith(string power)
         {

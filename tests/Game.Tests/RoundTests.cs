@@ -10,19 +10,6 @@ namespace Game.Tests
     {
         static int Score { get { return GameController.instance.Score; } }
 
-        static Block Spawned(BlockType type)
-        {
-            GameObject go = GameController.instance.BlocksPoolers[type].PooledObject();
-            go.SetActive(true);
-            return go.GetComponent<Block>();
-        }
-
-        /// <summary>What a ball hitting a block does (Projectile.OnCollisionEnter2D).</summary>
-        static void Hit(BlockType type)
-        {
-            Spawned(type).ProjectileCollision(ProjectilesPooler.instance.Projectile().GetComponent<Projectile>());
-        }
-
         [Fact]
         public void TheStartShowsTheMenuFromTheSaves()
         {
