@@ -222,8 +222,7 @@ namespace UnityEngine
         internal static Object Clone(Object original)
         {
             Component comp = original as Component;
-            GameObject source = comp != null ? comp.gameObject : original as GameObject;
-            if (source == null) return (Object)Activator.CreateInstance(original.GetType(), original);
+            GameObject source = comp != null ? comp.gameObject : (GameObject)original;
 
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, null, map);

@@ -73,7 +73,6 @@ namespace UnityEngine
         public Shader shader;
         public readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; }
         public void SetFloat(int id, float value) { floats[id] = value; }
         public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public float GetFloat(int id)
