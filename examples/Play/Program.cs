@@ -132,6 +132,7 @@ namespace Play
                     SpriteRenderer sprite = comp as SpriteRenderer;
                     if (sprite != null && sprite.enabled && sprite.sprite != null && g.GetComponentInParent<Block>() == null)
                         sprites.Add(Tuple.Create(g.name + ": [" + sprite.sprite.name + "]", g.transform.position));
+                    if (comp is ParticleSystem) sprites.Add(Tuple.Create(g.name + ": (particles)", g.transform.position));
                     Animator animator = comp as Animator;
                     if (animator != null && animator.parameters.Count > 0)
                         lines.Add(path + " animator: " + string.Join(", ", animator.parameters.Select(p => p.Key + "=" + p.Value)));
