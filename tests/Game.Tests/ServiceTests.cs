@@ -3,7 +3,6 @@ using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using Play;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -31,11 +30,10 @@ namespace Game.Tests
             FieldInfo balls = typeof(Shooter).GetField("projectilesNum", BindingFlags.Instance | BindingFlags.NonPublic);
             for (int i = 0; i < 40 && Obj("ProjectilesRewardedAdPopup") == null; i++)
             {
-                EngineHost.Clear();
                 StartRound();
                 balls.SetValue(Obj("Shooter").GetComponent<Shooter>(), 1);
                 Run("tap 0 0");
-                Program.Wait(2.1f);
+                Wait(2.1f);
             }
             Assert.NotNull(Obj("ProjectilesRewardedAdPopup"));
             Assert.False(GameController.instance.IsGameOver);
@@ -49,10 +47,10 @@ namespace Game.Tests
             Run("click ProjectilesRewardedAdPopup ShowAd");
             Assert.Equal(Lang.Str("you_got_projectiles", new List<string> { "20" }).ToUpper(), Child("ProjectilesRewardedAdPopup").text);
             Assert.Equal("20", Text("Balls"));
-            Program.Wait(1.8f);
+            Wait(1.8f);
             Assert.True(GameController.instance.CanPlay);
             float left = GameController.instance.Timer.TimeLeft;
-            Program.Wait(0.5f);
+            Wait(0.5f);
             Assert.True(GameController.instance.Timer.TimeLeft < left);
             Assert.False(GameController.instance.IsGameOver);
         }
@@ -144,7 +142,6 @@ namespace Game.Tests
             object endGame = null;
             for (int i = 0; i < 40 && !Equals(endGame, 2); i++)
             {
-                EngineHost.Clear();
                 SaveHelper.ReinitGamesWithoutAd();
                 StartRound();
                 GameController.instance.AddPoints(1300);
