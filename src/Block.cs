@@ -54,9 +54,9 @@ public class Block : MonoBehaviour
         // reused frozen.
         Pause(false);
         collider2d.enabled = false;
+        ClearSpecialEffects();
         gameObject.SetActive(false);
         GameController.instance.RemoveInGameBlock(this);
-        ClearSpecialEffects();
     }
 
     /// <summary>

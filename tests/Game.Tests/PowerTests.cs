@@ -134,6 +134,48 @@ namespace Game.Tests
             Assert.NotEqual(new Vector3(0, 0, -10), Camera.main.transform.position);
         }
 
+        /// <summary>The block comes into view, where its collider turns on, then falls into the Void.</summary>
+        static void LoseInTheVoid(GameObject block)
+        {
+            block.transform.position = Vector3.zero;
+            EngineHost.Frame();
+            block.transform.position = new Vector3(0, -9, 0);
+            Wait(0.1f);
+        }
+
+        /// <summary>The same pooled special block is spawned until it carries the power.</summary>
+        static SpecialEffect[] SpawnSpecialBlockWith(GameObject block, string power)
+        {
+            for (int i = 0; i < 40; i++)
+            {
+                GameController.instance.SpawnSpecialBlock(BlockType.PURPLE);
+                SpecialEffect[] effects = block.GetComponentsInChildren<SpecialEffect>();
+                if (effects.Any(e => e.PowerId == power)) return effects;
+                LoseInTheVoid(block);
+            }
+            Assert.Fail("no special block with " + power);
+            return null;
+        }
+
+        [Fact]
+        public void ASpecialBlockLostInTheVoidComesBackWithOnlyItsNewPower()
+        {
+            Unlock("explosion", 1);
+            StartRound();
+            GameObject block = GameController.instance.SpecialBlocksPoolers[BlockType.PURPLE].PooledObject();
+            SpawnSpecialBlockWith(block, "explosion");
+            LoseInTheVoid(block);
+            Assert.False(block.activeSelf);
+
+            SpecialEffect[] effects = SpawnSpecialBlockWith(block, "credit");
+            Assert.Single(effects);
+            for (int i = 0; i < 8; i++) Spawned(BlockType.GREEN, -2 + i * 0.5f);
+            EngineHost.Frame();
+            Hit(block.GetComponent<Block>());
+            Assert.Equal(1, GameController.instance.Score);
+            Assert.Equal(1, CreditPower.instance.CreditsEarned);
+        }
+
         [Fact]
         public void OnlyUnlockedPowersAreOfferedAndNoneThatIsRunning()
         {
