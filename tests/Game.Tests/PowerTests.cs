@@ -139,7 +139,7 @@ namespace Game.Tests
         {
             block.transform.position = Vector3.zero;
             EngineHost.Frame();
-            block.transform.position = new Vector3(0, -9, 0);
+            block.transform.position = Obj("Void").transform.position;
             Wait(0.1f);
         }
 
