@@ -14,12 +14,13 @@ public class BigMessage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each call starts its own 3-second timer, so an earlier call can hide a later message early.
+	/// Each call restarts the 3-second timer, so the latest message stays its full time.
 	/// </summary>
 	public void Display(string str)
 	{
 		text.text = str;
 		text.gameObject.SetActive(true);
+		StopAllCoroutines();
 		StartCoroutine(DisplayCoroutine());
 	}
 

@@ -36,6 +36,6 @@ public class CameraShakeOneShot : MonoBehaviour {
 
     void StopShaking() {
         CancelInvoke("CameraShake");
-        GetComponent<Camera>().transform.position = originalCameraPosition;
+        mainCamera.transform.position = originalCameraPosition;
     }
 }

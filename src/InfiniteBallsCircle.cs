@@ -45,6 +45,8 @@ public class InfiniteBallsCircle : MonoBehaviour
 
 	public void AddTime(float t)
 	{
+		// The pickup may have just unlocked the power, so capacity follows its level now.
+		maxTime = SavePowersHelper.PowerLevel("infinite") + 1;
 		time += t;
 		// Added time is capped at capacity, so repeated pickups cannot build up more than maxTime.
 		if (time > maxTime) {

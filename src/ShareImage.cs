@@ -44,6 +44,7 @@ public class ShareImage : MonoBehaviour
         ss.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         ss.Apply();
         byte[]_Bytes = ss.EncodeToPNG();
+        Destroy(ss);
         Directory.CreateDirectory(Application.persistentDataPath + "/ScreenShot");
         // The file name is fixed, so each share overwrites the previous screenshot.
         path = Application.persistentDataPath + "/ScreenShot/screenShot.png";

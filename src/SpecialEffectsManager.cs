@@ -66,7 +66,7 @@ public class SpecialEffectsManager : MonoBehaviour {
     }
 
     public GameObject SpecialEffectByIndex(int index) {
-        GameObject effect = Instantiate(specialEffects[0]);
+        GameObject effect = Instantiate(specialEffects[index]);
         return effect;
     }
 

@@ -51,6 +51,9 @@ public class Tutorial : MonoBehaviour
 	{
 		GameController.OnGameStart -= StartTutorial;
 		Block.OnDestroy -= OnBlockDestroy;
+		Shooter.OnProjectilesNumberChange -= Step2;
+		GameController.OnScoreChange -= OnScoreChange;
+		ComboManager.OnCombo -= Step9;
 	}
 
 	/// <summary>

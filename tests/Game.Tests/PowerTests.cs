@@ -185,6 +185,7 @@ namespace Game.Tests
             StartRound();
             List<string> all = Offered(60);
             Assert.Equal(new[] { "credit", "infinite", "slowdown", "target" }, all.Distinct().OrderBy(s => s));
+            Assert.Equal("slowdown", SpecialEffectsManager.instance.SpecialEffectByIndex(1).GetComponent<SpecialEffect>().PowerId);
 
             InfiniteBallsCircle.instance.AddTime(1);
             Time.timeScale = 0.5f;
