@@ -291,7 +291,7 @@ public class GameController : MonoBehaviour
         // is not reset here.
         numDestroyedBlocksForPower = new Dictionary<BlockType, int>();
         blockTypesAllowed = new List<BlockType>() { BlockType.ORANGE, BlockType.BLUE };
-        timer.Run(60f);
+        timer.Run(Constants.GAME_DURATION);
         canPlay = true;
 
         if (OnGameStart != null)
@@ -338,7 +338,7 @@ public class GameController : MonoBehaviour
                 minNumBlocks = 10;
                 maxNumBlocks = 12;
             }
-            else if (timer.ElapsedTime > nextBlocksRushTime && timer.ElapsedTime < nextBlocksRushTime + 5)
+            else if (timer.ElapsedTime > nextBlocksRushTime && timer.ElapsedTime < nextBlocksRushTime + Constants.RUSH_DURATION)
             {
                 minNumBlocks = 10;
                 maxNumBlocks = 12;
@@ -369,7 +369,7 @@ public class GameController : MonoBehaviour
             {
                 // The reset only happens after the window closes, so rushProcessed keeps the rush
                 // burst to one per window even though this coroutine runs every 0.05s.
-                if (timer.ElapsedTime > nextBlocksRushTime + 5)
+                if (timer.ElapsedTime > nextBlocksRushTime + Constants.RUSH_DURATION)
                 {
                     rushProcessed = false;
                     // Each rush window lasts 5 seconds of timer time. For example, a rush at 25s
@@ -796,7 +796,7 @@ public class GameController : MonoBehaviour
     // Clicked en rating ad
     public void RateClicked()
     {
-        Application.OpenURL("https://play.google.com/store/apps/details?id=com.minevan.smashblock");
+        Application.OpenURL(Constants.GAME_URL);
 
         // passRatingPopup -> Luego de que el jugador vio el rating popup, las siguientes veces se pasa directamente el rating popup
         // post game

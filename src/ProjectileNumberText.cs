@@ -12,7 +12,7 @@ public class ProjectileNumberText : MonoBehaviour
 		text = GetComponent<Text>();
 		// Starts at 60 to match the projectile count used elsewhere, before Shooter sends any
 		// change.
-		OnProjectilesNumberChange(60);
+		OnProjectilesNumberChange(Constants.PROJECTILES_NUMBER);
 	}
 
 	private void OnEnable()

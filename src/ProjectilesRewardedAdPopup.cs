@@ -16,7 +16,7 @@ public class ProjectilesRewardedAdPopup : MonoBehaviour
 
 	void Start()
 	{
-		text.text = Lang.Str("projectiles_rewarded_ad_text", new List<string>() { 20.ToString() }).ToUpper();
+		text.text = Lang.Str("projectiles_rewarded_ad_text", new List<string>() { Constants.REWARDED_AD_PROJECTILES.ToString() }).ToUpper();
 	}
 
 	void OnEnable()
@@ -46,7 +46,7 @@ public class ProjectilesRewardedAdPopup : MonoBehaviour
 	{
 		if (result == ShowResult.Finished)
 		{
-			text.text = Lang.Str("you_got_projectiles", new List<string>() { 20.ToString() }).ToUpper();
+			text.text = Lang.Str("you_got_projectiles", new List<string>() { Constants.REWARDED_AD_PROJECTILES.ToString() }).ToUpper();
 			rewardButton.SetActive(false);
 			closeButton.SetActive(false);
 

@@ -87,9 +87,9 @@ public static class SaveHelper
 
 		data.credits += num;
 
-		if (data.credits > 100000)
+		if (data.credits > Constants.MAX_CREDITS)
 		{
-			data.credits = 100000;
+			data.credits = Constants.MAX_CREDITS;
 		}
 
         if (OnCreditChange != null)

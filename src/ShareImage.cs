@@ -56,7 +56,7 @@ public class ShareImage : MonoBehaviour
     IEnumerator shareScreenshot(string destination)
     {
         string ShareSubject = string.Empty;
-        string shareLink = "\nhttps://play.google.com/store/apps/details?id=com.minevan.smashblock";
+        string shareLink = "\n" + Constants.GAME_URL;
         string textToShare = string.Empty;
         if(newBestScore)
         {

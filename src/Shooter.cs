@@ -33,7 +33,7 @@ public class Shooter : MonoBehaviour, IInputListener
 
 	void OnGameStart()
 	{
-		projectilesNum = 60;
+		projectilesNum = Constants.PROJECTILES_NUMBER;
 
 		if (OnProjectilesNumberChange != null)
 		{
@@ -46,7 +46,7 @@ public class Shooter : MonoBehaviour, IInputListener
 
 	void ReinitProjectiles()
 	{
-		projectilesNum = 60;
+		projectilesNum = Constants.PROJECTILES_NUMBER;
 
 		if (OnProjectilesNumberChange != null)
 		{
@@ -122,7 +122,7 @@ public class Shooter : MonoBehaviour, IInputListener
 
 	void OnRewardedVideoFinished()
 	{
-		projectilesNum += 20;
+		projectilesNum += Constants.REWARDED_AD_PROJECTILES;
 
 		if (OnProjectilesNumberChange != null)
 		{

@@ -72,7 +72,7 @@ public class Timer : MonoBehaviour
     private void Start()
     {
         // Until Run is called the label shows 60 seconds, whatever Run later receives.
-        text.text = TimeFormatterHelper.FormatTime(60);
+        text.text = TimeFormatterHelper.FormatTime(Constants.GAME_DURATION);
     }
 
     /// <summary>

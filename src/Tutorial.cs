@@ -176,7 +176,7 @@ public class Tutorial : MonoBehaviour
 	private void Step2(int number)
 	{
 		// Fires once the player has shot at least one of the 60 starting projectiles.
-		if (number < 60 && step == 1) {
+		if (number < Constants.PROJECTILES_NUMBER && step == 1) {
 			Shooter.OnProjectilesNumberChange -= Step2;
 
 			NextStep();
