@@ -14,7 +14,7 @@ public class ObjectPooler
 
         for (var i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject) Object.Instantiate(pooledObject);
+            GameObject obj = Object.Instantiate(pooledObject);
             if (parent != null)
             {
                 obj.transform.SetParent(parent);
@@ -46,7 +46,7 @@ public class ObjectPooler
 
         if (obj == null && willGrow)
         {
-            obj = (GameObject) Object.Instantiate(pooledObject);
+            obj = Object.Instantiate(pooledObject);
             pooledObjects.Add(obj);
         }
 

@@ -65,9 +65,7 @@ public class SpaceshipsManager : MonoBehaviour
             temp.x *= -1f;
             currentSpaceShip.transform.localScale = temp;
 
-            Vector3 temp2 = finalPos;
-            temp2.x *= -1f;
-            finalPos = temp2;
+            finalPos.x *= -1f;
         }
 
         currentSpaceShip.transform.position = tempPos;

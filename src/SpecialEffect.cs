@@ -26,7 +26,6 @@ public abstract class SpecialEffect : MonoBehaviour
     {
         // E.g. "credit" looks up "credit_condition", and the result is upper-cased.
         string conditionKey = powerId + "_condition";
-        string condition = Lang.Str(conditionKey).ToUpper();
-        return condition;
+        return Lang.Str(conditionKey).ToUpper();
     }
 }

@@ -60,14 +60,11 @@ public class SpecialEffectsManager : MonoBehaviour {
             specialEffect = specialEffects[0];
         }
         // A fresh instance is returned, and the caller parents and positions it.
-        GameObject effect = Instantiate(specialEffect);
-
-        return effect;
+        return Instantiate(specialEffect);
     }
 
     public GameObject SpecialEffectByIndex(int index) {
-        GameObject effect = Instantiate(specialEffects[index]);
-        return effect;
+        return Instantiate(specialEffects[index]);
     }
 
     public Sprite SpecialEffectSprite(string powerId) {
