@@ -30,9 +30,9 @@ public class ComboText : MonoBehaviour
 	/// <summary>
 	/// Called by the same combo event as ComboBonusText, but this one displays the first argument.
 	/// </summary>
-	private void OnCombo(int numCombo, int numComboBlocks)
+	private void OnCombo(int comboPoints, int numComboBlocks)
 	{
-		text.text = "Combo +" + numCombo;
+		text.text = "Combo +" + comboPoints;
 		animator.SetTrigger("Combo");
 	}
 }

@@ -626,7 +626,7 @@ public class GameController : MonoBehaviour
         if (gameRestart)
         {
             canPlay = true;
-            timer.Restart();
+            timer.Resume();
             StartCoroutine(SpawnCoroutine());
         }
     }

@@ -24,7 +24,7 @@ public static class SaveHelper
 
 	// static so we can access them from "static" functions
 	private static SaveData data = new SaveData();
-	private static bool isLoading = false;
+	private static bool isLoaded = false;
 	private static bool isTest = false;
 
 	private sealed class SaveDataBinder : SerializationBinder
@@ -51,7 +51,7 @@ public static class SaveHelper
 
 	public static void SaveBestScore(int bestScore)
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -70,7 +70,7 @@ public static class SaveHelper
 
 	public static int BestScore()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -80,7 +80,7 @@ public static class SaveHelper
 
 	public static void AddCredits(int num)
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -107,7 +107,7 @@ public static class SaveHelper
 
 	public static void SubstractCredits(int num)
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -129,7 +129,7 @@ public static class SaveHelper
 
 	public static int Credits()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -139,7 +139,7 @@ public static class SaveHelper
 
 	public static void SaveCurrentProjectile(string projectileId)
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -153,7 +153,7 @@ public static class SaveHelper
 
 	public static string CurrentProjectile()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -169,7 +169,7 @@ public static class SaveHelper
 
 	public static void AddGameWithoutAd()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -180,7 +180,7 @@ public static class SaveHelper
 
 	public static void ReinitGamesWithoutAd()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -191,7 +191,7 @@ public static class SaveHelper
 
 	public static int GamesWhithoutAd()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -201,7 +201,7 @@ public static class SaveHelper
 
 	public static void SaveTutorialPlayed()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -212,7 +212,7 @@ public static class SaveHelper
 
 	public static bool TutorialPlayed()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -222,7 +222,7 @@ public static class SaveHelper
 
 	public static void AddGame()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -239,7 +239,7 @@ public static class SaveHelper
 
 	public static int NumGames()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -250,7 +250,7 @@ public static class SaveHelper
 	public static void Flush()
 	{
 		data = new SaveData();
-		isLoading = false;
+		isLoaded = false;
 	}
 
 	public static void StartTest()
@@ -284,6 +284,6 @@ public static class SaveHelper
 			file.Close();
 		}
 
-		isLoading = true;
+		isLoaded = true;
 	}
 }

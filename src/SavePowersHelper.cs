@@ -8,7 +8,7 @@ public static class SavePowersHelper
 	private const string SAVE_PREFIX = "sb_pow";
 
 	private static Dictionary<string, int> powers = new Dictionary<string, int>();
-	private static bool isLoading = false;
+	private static bool isLoaded = false;
 	private static bool isTest = false;
 
 	public static void UpgradePower(string powerId)
@@ -18,7 +18,7 @@ public static class SavePowersHelper
 			return;
 		}
 
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -47,7 +47,7 @@ public static class SavePowersHelper
 
 	public static int PowerLevel(string powerId)
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -62,7 +62,7 @@ public static class SavePowersHelper
 
 	public static Dictionary<string, int> Powers()
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -73,7 +73,7 @@ public static class SavePowersHelper
 	public static void Flush()
 	{
 		powers = new Dictionary<string, int>();
-		isLoading = false;
+		isLoaded = false;
 	}
 
 	public static void StartTest()
@@ -95,7 +95,7 @@ public static class SavePowersHelper
 			powers = DictionaryBinaryHelper.ReadStringInt(SaveFile());
 		}
 
-		isLoading = true;
+		isLoaded = true;
 	}
 
 	public static string SaveFile()

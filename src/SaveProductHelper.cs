@@ -8,12 +8,12 @@ public static class SaveProductHelper
 	private const string SAVE_PREFIX = "sb_prod";
 
 	private static Dictionary<string, bool> products = new Dictionary<string, bool>();
-	private static bool isLoading = false;
+	private static bool isLoaded = false;
 	private static bool isTest = false;
 
 	public static void Unlock(string productId)
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -24,7 +24,7 @@ public static class SaveProductHelper
 
 	public static bool IsUnlock(string productId)
 	{
-		if (!isLoading)
+		if (!isLoaded)
 		{
 			LoadData();
 		}
@@ -40,7 +40,7 @@ public static class SaveProductHelper
 	public static void Flush()
 	{
 		products = new Dictionary<string, bool>();
-		isLoading = false;
+		isLoaded = false;
 	}
 
 	public static void StartTest()
@@ -62,7 +62,7 @@ public static class SaveProductHelper
 			products = DictionaryBinaryHelper.ReadStringBool(SaveFile());
 		}
 
-		isLoading = true;
+		isLoaded = true;
 	}
 
 	public static string SaveFile()

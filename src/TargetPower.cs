@@ -105,8 +105,8 @@ public class TargetPower : MonoBehaviour
 
 		GameController.instance.CanPlay = true;
 		GameController.instance.CanSpawnBlocks = true;
-		// Restart is used instead of resuming, since Apply paused the timer.
-		GameController.instance.Timer.Restart();
+		// The timer goes on from where Apply paused it.
+		GameController.instance.Timer.Resume();
 	}
 
 

@@ -107,7 +107,7 @@ public class Timer : MonoBehaviour
     /// <summary>
     /// This resumes without resetting time or elapsed time. Use Run to start over.
     /// </summary>
-    public void Restart()
+    public void Resume()
     {
         this.isRunning = true;
     }

@@ -63,7 +63,7 @@ public class Tutorial : MonoBehaviour
 	public void Continue()
 	{
 		tutorialText.gameObject.SetActive(true);
-		GameController.instance.Timer.Restart();
+		GameController.instance.Timer.Resume();
 		GameController.instance.CanSpawnBlocks = true;
 		canvasGroup.interactable = false;
 		canvasGroup.blocksRaycasts = false;
